@@ -12,7 +12,6 @@ public static class Program
 	{
 		Engine.NewScene();
 		BikeScript bike = Make("bike").AddComponent<BikeScript>();
-		bike.bikeScript = bike;
 		bike.NextButton = Make("NextButton", active: false);
 		bike.LevelFaidInfo = Make("LevelFaidInfo", active: false);
 		bike.LevelFaidInfo_two = Make("LevelFaidInfo_two", active: false);
@@ -22,7 +21,6 @@ public static class Program
 		bike.LCScoreText = Make("LCScoreText").AddComponent<Text>();
 		bike.LCTimerText = Make("LCTimerText").AddComponent<Text>();
 		bike.ScoreText = Make("ScoreText").AddComponent<Text>();
-		bike.DesActiveStar = new Sprite();
 		bike.ActiveStar = new Sprite();
 		bike.newIcon = new Sprite();
 		bike.Star = new Image[3];
@@ -31,7 +29,6 @@ public static class Program
 			GameObject image = Make("Star" + i);
 			image.AddComponent<Animator>();
 			bike.Star[i] = image.AddComponent<Image>();
-			bike.Star[i].sprite = bike.DesActiveStar;
 			GameObject star = Make("star" + (i + 1), "star");
 			star.transform.position = new Vector3(100f * (i + 1), 0f, 0f);
 			star.AddComponent<Collider>();
@@ -55,9 +52,9 @@ public static class Program
 	}
 
 	// Runs frames until no coroutine waits and the countdown is over.
-	public static void Settle()
+	public static void Settle(float frame = 1f / 60f)
 	{
-		while (Engine.Frame(1f / 60f) || StaticFunction.LCtime > 1f)
+		while (Engine.Frame(frame) || StaticFunction.LCtime > 1f)
 		{
 		}
 	}

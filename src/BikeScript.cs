@@ -75,7 +75,7 @@ public class BikeScript : MonoBehaviour
 			StaticFunction.LCScore = StaticFunction.score;
 			// Drains 80 time units per second of scaled time, so 300 empties in about 3.75
 			// seconds.
-			StaticFunction.LCtime -= Time.deltaTime * 80f;
+			StaticFunction.LCtime = System.Math.Max(StaticFunction.LCtime - Time.deltaTime * 80f, 0f);
 			int num = (int)StaticFunction.LCtime / 60;
 			int num2 = (int)StaticFunction.LCtime % 60;
 			// No zero padding: 125 shows as "2:5".
@@ -84,8 +84,8 @@ public class BikeScript : MonoBehaviour
 			{
 				NextButton.SetActive(true);
 			}
-			// rem only grows, so the bonus added on top of the pickup score rises every frame.
-			rem += StaticFunction.Time + Time.deltaTime;
+			// rem grows by Time each 1/60 s of scaled time, so the bonus is the same at any frame rate.
+			rem += StaticFunction.Time * Time.deltaTime * 60f;
 			StaticFunction.LCScore += (int)rem / 10;
 			LCScoreText.text = StaticFunction.LCScore + string.Empty;
 			// Each threshold is checked separately, so the highest one passed sets StarCollection

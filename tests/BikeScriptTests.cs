@@ -73,8 +73,8 @@ public class BikeScriptTests
 	public void TallyLightsTheStarsAndNothingFailsTheLevel()
 	{
 		Ride("star1", "star2", "star3", "failCollider", "terrian");
-		Program.Settle();
-		Assert.Equal(("0:0", true, 3, false), (bike.LCTimerText.text, bike.NextButton.activeSelf, StaticFunction.StarCollection, bike.LevelFailedPanel.activeSelf));
+		Program.Settle(1f / 30f);
+		Assert.Equal(("0:0", "8280", true, 3, false), (bike.LCTimerText.text, bike.LCScoreText.text, bike.NextButton.activeSelf, StaticFunction.StarCollection, bike.LevelFailedPanel.activeSelf));
 		Assert.All(bike.Star, s => Assert.True(s.sprite == bike.ActiveStar && s.gameObject.GetComponent<Animator>().GetBool("starActive")));
 	}
 
