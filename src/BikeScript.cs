@@ -87,7 +87,7 @@ public class BikeScript : MonoBehaviour
 			// rem grows by Time each 1/60 s of scaled time, so the bonus is the same at any frame rate.
 			rem += StaticFunction.Time * Time.deltaTime * 60f;
 			StaticFunction.LCScore += (int)rem / 10;
-			LCScoreText.text = StaticFunction.LCScore + string.Empty;
+			LCScoreText.text = StaticFunction.LCScore + "";
 			// Each threshold is checked separately, so the highest one passed sets StarCollection
 			// last.
 			if (StaticFunction.LCScore > 1000)
@@ -118,8 +118,8 @@ public class BikeScript : MonoBehaviour
 	{
 		if (star.tag == "star")
 		{
-			Object.Instantiate(PickParticals, star.transform.position, star.transform.rotation);
-			Object.Instantiate(BikefollowPartical, base.transform.position, base.transform.rotation);
+			Instantiate(PickParticals, star.transform.position, star.transform.rotation);
+			Instantiate(BikefollowPartical, transform.position, transform.rotation);
 			star.gameObject.GetComponent<bl_MiniMapItem>().Icon = newIcon;
 			star.gameObject.GetComponent<bl_MiniMapItem>().IconColor = Color.red;
 			star.gameObject.GetComponent<bl_MiniMapItem>().DestroyItem(destroyGo: true);
@@ -128,7 +128,7 @@ public class BikeScript : MonoBehaviour
 			// Retagging stops the same star from counting twice.
 			star.gameObject.tag = "empty";
 			StaticFunction.score += 500;
-			ScoreText.text = StaticFunction.score + string.Empty;
+			ScoreText.text = StaticFunction.score + "";
 			StaticFunction.StarCounter++;
 			// The third pickup completes the level.
 			if (StaticFunction.StarCounter > 2)
