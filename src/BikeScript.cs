@@ -76,10 +76,10 @@ public class BikeScript : MonoBehaviour
 			// Drains 80 time units per second of scaled time, so 300 empties in about 3.75
 			// seconds.
 			StaticFunction.LCtime = System.Math.Max(StaticFunction.LCtime - Time.deltaTime * 80f, 0f);
-			int num = (int)StaticFunction.LCtime / 60;
-			int num2 = (int)StaticFunction.LCtime % 60;
+			int mint = (int)StaticFunction.LCtime / 60;
+			int sec = (int)StaticFunction.LCtime % 60;
 			// No zero padding: 125 shows as "2:5".
-			LCTimerText.text = num + ":" + num2;
+			LCTimerText.text = mint + ":" + sec;
 			if (StaticFunction.LCtime < 1f)
 			{
 				NextButton.SetActive(true);
@@ -202,14 +202,14 @@ public class BikeScript : MonoBehaviour
 		}
 		// Retag fail and ground colliders so contact after completion cannot start LevelFailed.
 		GameObject[] failCollider = GameObject.FindGameObjectsWithTag("failCollider");
-		for (int num = 0; num < failCollider.Length; num++)
+		for (int i = 0; i < failCollider.Length; i++)
 		{
-			failCollider[num].tag = "empty";
+			failCollider[i].tag = "empty";
 		}
 		GameObject[] failCollider_two = GameObject.FindGameObjectsWithTag("terrian");
-		for (int num2 = 0; num2 < failCollider_two.Length; num2++)
+		for (int i = 0; i < failCollider_two.Length; i++)
 		{
-			failCollider_two[num2].tag = "empty";
+			failCollider_two[i].tag = "empty";
 		}
 		LevelCompleteInfo.SetActive(true);
 		// 1 s of scaled time at 0.15 scale lasts about 6.7 real seconds.
