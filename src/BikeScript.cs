@@ -114,19 +114,19 @@ public class BikeScript : MonoBehaviour
 		}
 	}
 
-	public void OnTriggerEnter(Collider star)
+	public void OnTriggerEnter(Collider other)
 	{
-		if (star.tag == "star")
+		if (other.tag == "star")
 		{
-			Instantiate(PickParticals, star.transform.position, star.transform.rotation);
+			Instantiate(PickParticals, other.transform.position, other.transform.rotation);
 			Instantiate(BikefollowPartical, transform.position, transform.rotation);
-			star.gameObject.GetComponent<bl_MiniMapItem>().Icon = newIcon;
-			star.gameObject.GetComponent<bl_MiniMapItem>().IconColor = Color.red;
-			star.gameObject.GetComponent<bl_MiniMapItem>().DestroyItem(destroyGo: true);
-			star.gameObject.GetComponent<bl_MiniMapItem>().CreateIcon();
-			star.gameObject.GetComponent<bl_MiniMapItem>().Size = 10f;
+			other.gameObject.GetComponent<bl_MiniMapItem>().Icon = newIcon;
+			other.gameObject.GetComponent<bl_MiniMapItem>().IconColor = Color.red;
+			other.gameObject.GetComponent<bl_MiniMapItem>().DestroyItem(destroyGo: true);
+			other.gameObject.GetComponent<bl_MiniMapItem>().CreateIcon();
+			other.gameObject.GetComponent<bl_MiniMapItem>().Size = 10f;
 			// Retagging stops the same star from counting twice.
-			star.gameObject.tag = "empty";
+			other.gameObject.tag = "empty";
 			StaticFunction.score += 500;
 			ScoreText.text = StaticFunction.score + "";
 			StaticFunction.StarCounter++;
@@ -135,14 +135,14 @@ public class BikeScript : MonoBehaviour
 			{
 				StartCoroutine(LevelComeplete());
 			}
-			print(star.tag);
+			print(other.tag);
 		}
-		if (star.tag == "failCollider")
+		if (other.tag == "failCollider")
 		{
 			isCrash = false;
 			StartCoroutine(LevelFailed());
 		}
-		if (star.tag == "terrian")
+		if (other.tag == "terrian")
 		{
 			isCrash = true;
 			StartCoroutine(LevelFailed());
