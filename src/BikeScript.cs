@@ -45,7 +45,7 @@ public class BikeScript : MonoBehaviour
 	
 	public Text ScoreText;
 	
-	private float rem;
+	private float timeBonus;
 	
 	private bool ads;
 
@@ -84,9 +84,9 @@ public class BikeScript : MonoBehaviour
 			{
 				NextButton.SetActive(true);
 			}
-			// rem grows by Time each 1/60 s of scaled time, so the bonus is the same at any frame rate.
-			rem += StaticFunction.Time * Time.deltaTime * 60f;
-			StaticFunction.LCScore += (int)rem / 10;
+			// timeBonus grows by Time each 1/60 s of scaled time, so it is the same at any frame rate.
+			timeBonus += StaticFunction.Time * Time.deltaTime * 60f;
+			StaticFunction.LCScore += (int)timeBonus / 10;
 			LCScoreText.text = StaticFunction.LCScore + "";
 			// Each threshold is checked separately, so the highest one passed sets StarCollection
 			// last.
